@@ -1,0 +1,9 @@
+namespace PelriRia.Controls.Wizard
+{
+	/// <summary>
+	/// Информационная страница мастера
+	/// </summary>
+	public class InfoPage : InfoContainer
+	{
+	}
+}
