@@ -231,10 +231,10 @@ namespace PelriRia.ConsolidationManager
                 string[] sourceData = list.ToArray();
                 range.Consolidate(sourceData, this.functions[this.comboFunction.SelectedIndex], this.checkTopRow.Checked, this.checkLeftColumn.Checked, this.checkLinks.Checked);
             }
-            catch
+            catch (Exception ex)
             {
                 System.Threading.Thread.CurrentThread.CurrentUICulture = UserSettings.Current.Culture;
-                MessageBox.Show(ConsolidationManager.AdvCFailed, "Advanced Consolidation Manager");
+                MessageBox.Show(string.Format(ConsolidationManager.AdvCFailed, ex.Message), "Advanced Consolidation Manager");
             }
             this.Hide();
         }

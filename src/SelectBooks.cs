@@ -189,7 +189,8 @@ namespace PelriRia.ConsolidationManager
                         // Closed without saving and its wrapper released on each pass, so only the
                         // hidden instance stays open.
                         wb.Close(false, "", false);
-                        Marshal.ReleaseComObject(wb);
+                        if (Marshal.IsComObject(wb))
+                            Marshal.ReleaseComObject(wb);
                         wb = null;
                     }
                     else
@@ -205,7 +206,7 @@ namespace PelriRia.ConsolidationManager
                 treeMain.SelectedNode = treeMain.Nodes[0];
                 treeMain.EndUpdate();
                 excel.Quit();
-                if (excel != null)
+                if (excel != null && Marshal.IsComObject(excel))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
                 excel = null;
                 // Collecting after the release frees leftover wrappers so the hidden Excel process

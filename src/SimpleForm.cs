@@ -717,7 +717,7 @@ namespace PelriRia.ConsolidationManager
 			catch(Exception ex)
 			{
 				Thread.CurrentThread.CurrentUICulture = UserSettings.Current.Culture;
-				MessageBox.Show(PelriRia.ConsolidationManager.Resources.ConsolidationManager.SimpleCFailed + ex.Message, "Advanced Consolidation Manager");
+				MessageBox.Show(string.Format(PelriRia.ConsolidationManager.Resources.ConsolidationManager.SimpleCFailed, ex.Message), "Advanced Consolidation Manager");
 			}
 			finally
 			{
@@ -880,7 +880,8 @@ namespace PelriRia.ConsolidationManager
 					if ((string)nd.Tag == "_____Closed")
 					{
 						aBook.Close(false, "", false);
-						Marshal.ReleaseComObject(aBook);
+						if (Marshal.IsComObject(aBook))
+							Marshal.ReleaseComObject(aBook);
 						aBook = null;
 					}
 
@@ -905,7 +906,7 @@ namespace PelriRia.ConsolidationManager
 			}
 			//		QUIT
 			newApp.Quit();
-			if (newApp != null)
+			if (newApp != null && Marshal.IsComObject(newApp))
 				Marshal.ReleaseComObject(newApp);
 			newApp = null;
 			// Collecting and waiting for finalizers releases the remaining COM wrappers so the
@@ -1070,7 +1071,8 @@ namespace PelriRia.ConsolidationManager
 					if ((string)nd.Tag == "_____Closed")
 					{
 						aBook.Close(false, "", false);
-						Marshal.ReleaseComObject(aBook);
+						if (Marshal.IsComObject(aBook))
+							Marshal.ReleaseComObject(aBook);
 						aBook = null;
 					}
 
@@ -1084,7 +1086,7 @@ namespace PelriRia.ConsolidationManager
 			this.ExcelApplication.ScreenUpdating = true;
 			
 			newApp.Quit();
-			if (newApp != null)
+			if (newApp != null && Marshal.IsComObject(newApp))
 				Marshal.ReleaseComObject(newApp);
 			newApp = null;
 			GC.Collect();
@@ -1209,7 +1211,8 @@ namespace PelriRia.ConsolidationManager
 					if ((string)nd.Tag == "_____Closed")
 					{
 						aBook.Close(false, "", false);
-						Marshal.ReleaseComObject(aBook);
+						if (Marshal.IsComObject(aBook))
+							Marshal.ReleaseComObject(aBook);
 						aBook = null;
 					}
 
@@ -1221,7 +1224,7 @@ namespace PelriRia.ConsolidationManager
 				}
 			}
 			addApp.Quit();
-			if (addApp != null)
+			if (addApp != null && Marshal.IsComObject(addApp))
 				Marshal.ReleaseComObject(addApp);
 			addApp = null;
 
@@ -1258,7 +1261,7 @@ namespace PelriRia.ConsolidationManager
 			}
 			saveApp.Quit();
 
-			if (saveApp != null)
+			if (saveApp != null && Marshal.IsComObject(saveApp))
 				Marshal.ReleaseComObject(saveApp);
 			saveApp = null;
 			GC.Collect();
