@@ -303,19 +303,24 @@ namespace Microsoft.Office.Interop.Excel
 			return new[] { int.Parse(m.Groups[2].Value), c };
 		}
 
+		static long Key(int r, int c)
+		{
+			return (long)r << 16 | (uint)c;
+		}
+
 		internal object Get(int r, int c)
 		{
 			object v;
-			cells.TryGetValue((long)r << 16 | (uint)c, out v);
+			cells.TryGetValue(Key(r, c), out v);
 			return v;
 		}
 
 		internal void Set(int r, int c, object v)
 		{
 			if (v == null || "".Equals(v))
-				cells.Remove((long)r << 16 | (uint)c);
+				cells.Remove(Key(r, c));
 			else
-				cells[(long)r << 16 | (uint)c] = v;
+				cells[Key(r, c)] = v;
 		}
 	}
 
