@@ -21,9 +21,14 @@ namespace ConsolidationManager.Tests
 	{
 		public const string RegPath = @"Software\Office Assistance\Advanced Consolidation Manager";
 
-		/// <summary>Forgets the settings file, the registry key (language, licence) and the loaded settings.</summary>
+		/// <summary>
+		/// Forgets the settings file, the registry key (language, licence) and the loaded settings;
+		/// Mono's file dialog opens in the temp folder, not in a folder an earlier run left in its settings.
+		/// </summary>
 		public static void ResetUser()
 		{
+			typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+				.Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetTempPath() });
 			if (File.Exists(UserSettings.SettingsFile))
 				File.Delete(UserSettings.SettingsFile);
 			Registry.CurrentUser.DeleteSubKeyTree(RegPath, false);
