@@ -34,6 +34,7 @@ namespace PelriRia.ConsolidationManager
 			CheckRegister();
 			SimForm = new SimpleForm(ExcelApp);
 			AdvForm = new AdvancedForm(ExcelApp);
+			ExcelApp.SheetSelectionChange += new Excel.AppEvents_SheetSelectionChangeEventHandler(ExcelApp_SheetSelectionChange);
 
 			#region Создаем командную панель
 			CmdBar = ExcelApp.CommandBars.Add("Advanced Consolidation Manager", UserSettings.Current.CommandBarPosition, Type.Missing, true);
@@ -76,6 +77,17 @@ namespace PelriRia.ConsolidationManager
 			Office.CommandBarPopup popup = (Office.CommandBarPopup)controls.Add(Office.MsoControlType.msoControlPopup, Type.Missing, Type.Missing, Type.Missing, true);
 			popup.Caption = caption;
 			return popup;
+		}
+
+		/// <summary>
+		/// Выделение ячеек на листе: пока открыта форма расширенного режима, диапазон идет в ее поле
+		/// </summary>
+		/// <param name="Sh">Лист</param>
+		/// <param name="Target">Выделенный диапазон</param>
+		private void ExcelApp_SheetSelectionChange(object Sh, Excel.Range Target)
+		{
+			if (AdvForm.Visible)
+				AdvForm.SetRangeText(Target);
 		}
 
 		/// <summary>

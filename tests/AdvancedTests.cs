@@ -179,6 +179,28 @@ namespace ConsolidationManager.Tests
 			Assert.Equal(new object[,] { { 5.0, 6.0, null }, { 8.0, 9.0, null } }, Cells(app.ActiveWorkbook.Worksheets[4], "A1:C2"));
 		}
 
+		[Fact]
+		public void SheetSelectionFillsFocusedReferenceOrPosition()
+		{
+			string a = Harness.Book(Harness.TempDir(), "a.xls", new[] { new object[] { 1.0, 2.0, 3.0 }, new object[] { 4.0, 5.0, 6.0 }, new object[] { 7.0, 8.0, 9.0 } });
+			Excel.Application app;
+			AdvancedForm f = Advanced(out app, "A1", a);
+			Excel.Worksheet ws = (Excel.Worksheet)app.ActiveSheet;
+			TextBox range = Harness.Field<TextBox>(f, "txtRange"), pos = Harness.Field<TextBox>(f, "txtPosition");
+			range.Select();
+			ws.get_Range("B2", "C3").Select();
+			Assert.Equal("B2:C3", range.Text);
+
+			Harness.Field<RadioButton>(f, "btnAtPosition").PerformClick();
+			pos.Select();
+			ws.get_Range("E1", "F2").Select();
+			Assert.Equal("E1", pos.Text);
+			Assert.Equal("B2:C3", range.Text);
+
+			Harness.Click(f, "btnConsolidate");
+			Assert.Equal(new object[,] { { 5.0, 6.0 }, { 8.0, 9.0 } }, Cells(ws, "E1:F2"));
+		}
+
 		static void InputBox(AdvancedForm f, string address, bool ok)
 		{
 			Harness.Answer(x =>

@@ -18,6 +18,7 @@ namespace Microsoft.Office.Interop.Excel
 	public enum XlFileFormat { xlWorkbookNormal = -4143 }
 	public enum XlSaveAsAccessMode { xlNoChange = 1 }
 	public enum XlSheetType { xlWorksheet = -4167 }
+	public delegate void AppEvents_SheetSelectionChangeEventHandler(object Sh, Range Target);
 
 	public class Application
 	{
@@ -31,6 +32,9 @@ namespace Microsoft.Office.Interop.Excel
 		public Workbook ActiveWorkbook { get; internal set; }
 		public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
 		public object Selection => ActiveWorkbook?.active.selection;
+		/// <summary>Raised by Range.Select with the range's sheet and the range.</summary>
+		public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
+		internal void Selected(Worksheet sheet, Range target) { SheetSelectionChange?.Invoke(sheet, target); }
 
 		public void Quit()
 		{
@@ -377,11 +381,12 @@ namespace Microsoft.Office.Interop.Excel
 			return true;
 		}
 
-		/// <summary>Makes this the selection of its sheet and activates the sheet.</summary>
+		/// <summary>Makes this the selection of its sheet, activates the sheet and raises SheetSelectionChange.</summary>
 		public object Select()
 		{
 			sheet.selection = this;
 			sheet.Activate();
+			sheet.book.app.Selected(sheet, this);
 			return true;
 		}
 
