@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using CMShimLib;
@@ -36,6 +37,8 @@ namespace ExcelHost
 		[STAThread]
 		static void Main(string[] args)
 		{
+			// As Excel does, an error that an add-in's command or dialog lets out is reported and the window goes on.
+			Application.ThreadException += (s, e) => MessageBox.Show((e.Exception is TargetInvocationException ? e.Exception.InnerException : e.Exception).Message, "Excel (stand-in)");
 			Application.Run(new HostForm(args));
 		}
 
