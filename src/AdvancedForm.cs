@@ -195,15 +195,16 @@ namespace PelriRia.ConsolidationManager
                                 }
                                 else
                                 {
-                                    // For an open workbook, Tag holds the workbook name, giving
-                                    // for example [Book1.xlsx]Sheet1!R2C2:R5C3.
+                                    // For an open workbook, Tag holds the workbook name. The
+                                    // reference is quoted too, as a name may hold spaces, giving
+                                    // for example '[Book 1.xlsx]Sheet1'!R2C2:R5C3.
                                     item = string.Concat(new object[]
                                     {
-                                        "[",
+                                        "'[",
                                         treeNode.Tag,
                                         "]",
                                         treeNode2.Text,
-                                        "!",
+                                        "'!",
                                         CurrentRange
                                     });
                                 }

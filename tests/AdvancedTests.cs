@@ -109,7 +109,7 @@ namespace ConsolidationManager.Tests
 		public void AdvancedSumsSelectionOntoNewSheet()
 		{
 			string d = Harness.TempDir();
-			string a = Harness.Book(d, "a.xls", new[] { new object[] { 1.0, 2.0, 9.0 }, new object[] { 3.0, 4.0 } });
+			string a = Harness.Book(d, "a 1.xls", new[] { new object[] { 1.0, 2.0, 9.0 }, new object[] { 3.0, 4.0 } });
 			string b = Harness.Book(d, "b.xls", new[] { new object[] { 10.0, 20.0 }, new object[] { 30.0, 40.0 }, new object[] { 9.0 } });
 			Excel.Application app;
 			AdvancedForm f = Advanced(out app, "A1:B2", a, b);

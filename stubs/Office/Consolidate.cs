@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -86,6 +88,9 @@ namespace Microsoft.Office.Interop.Excel
 		{
 			int bang = src.LastIndexOf('!');
 			string book = src.Substring(0, bang).Trim('\'');
+			// As in Excel, a name with a space or another sign must stand in quotes.
+			if (src[0] != '\'' && Regex.IsMatch(book, @"[^\w.\[\]]"))
+				throw new COMException("Invalid reference '" + src + "'.");
 			int lb = book.IndexOf('['), rb = book.IndexOf(']');
 			string sheetName = book.Substring(rb + 1);
 			Workbook wb;
