@@ -177,8 +177,21 @@ namespace PelriRia.ConsolidationManager
                         fileNode.NodeFont = new Font(this.Font, FontStyle.Bold);
                         this.treeMain.Nodes.Add(fileNode);
                         // Opened read-only, without updating links, without read-only prompts and
-                        // without an entry in the recent files list.
-                        Excel.Workbook wb = excel.Workbooks.Open(fileName, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+                        // without an entry in the recent files list. A file that cannot be opened
+                        // (damaged, locked or with a password) loses its node and is reported
+                        // below with the repeats.
+                        Excel.Workbook wb;
+                        try
+                        {
+                            wb = excel.Workbooks.Open(fileName, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+                        }
+                        catch (Exception)
+                        {
+                            fileNode.Remove();
+                            countClosed++;
+                            NotOpened.Add(fileName);
+                            continue;
+                        }
                         foreach (Excel.Worksheet ws in wb.Worksheets)
                         {
                             TreeNode wsNode = fileNode.Nodes.Add(ws.Name);
@@ -201,9 +214,11 @@ namespace PelriRia.ConsolidationManager
                 }
 
                 treeMain.ExpandAll();
-                // Nodes[0] exists here: a file was added, the limit was hit with three nodes, or
-                // every file was already listed.
-                treeMain.SelectedNode = treeMain.Nodes[0];
+                // Nodes[0] exists here unless the tree was empty and no picked file could be
+                // opened: a file was added, the limit was hit with three nodes, or every file was
+                // already listed.
+                if (treeMain.Nodes.Count > 0)
+                    treeMain.SelectedNode = treeMain.Nodes[0];
                 treeMain.EndUpdate();
                 excel.Quit();
                 if (excel != null && Marshal.IsComObject(excel))
@@ -213,7 +228,7 @@ namespace PelriRia.ConsolidationManager
                 // can exit.
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
-                btnRemove.Enabled = true;
+                btnRemove.Enabled = treeMain.Nodes.Count > 0;
             }
             if (countClosed > 0)
             {

@@ -93,14 +93,16 @@ namespace ConsolidationManager.Tests
 		}
 
 		[Fact]
-		public void PickerReportsRepeatsAndStopsTrialAtThreeFiles()
+		public void PickerReportsRepeatsAndBadFilesAndStopsTrialAtThreeFiles()
 		{
 			string d = Harness.TempDir();
 			string[] f = "abcd".Select(x => Harness.Book(d, x + ".xls", One)).ToArray();
 			SelectBooks p = Picker(f[0]);
 
 			Browse(p, f[1]);
-			Assert.Equal("Unable to open the following files:\r\n" + f[1] + "\r\n", MessageOf(() => Browse(p, f[1])));
+			string bad = Path.Combine(d, "bad.xls");
+			File.WriteAllText(bad, "not a workbook");
+			Assert.Equal("Unable to open the following files:\r\n" + f[1] + "\r\n" + bad + "\r\n", MessageOf(() => Browse(p, f[1], bad)));
 			Assert.StartsWith("Open no more than two sheets", MessageOf(() => Browse(p, f[2], f[3])));
 			Assert.Equal("a.xls b.xls c.xls", string.Join(" ", p.treeMain.Nodes.Cast<TreeNode>().Select(n => Path.GetFileName(n.Text))));
 		}
