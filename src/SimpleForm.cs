@@ -732,364 +732,374 @@ namespace PelriRia.ConsolidationManager
 			//		ADD SHEETS TO ONE FILE
 			Dictionary<string, int> nameCount = new Dictionary<string, int>();
 			// A separate hidden instance opens the closed files so they stay out of the user's
-			// Excel. It is quit at the end.
+			// Excel. It is quit at the end, after an error too.
 			Excel.Application newApp = new Excel.ApplicationClass();
 			newApp.Visible = false;
-			Excel.Workbook newBook;
-			//Add new sheet or in opened workbook
-			if (this.btnInOpen.Checked == true)
+			try
 			{
-				newBook = this.ExcelApplication.ActiveWorkbook;
-			}
-			else 
-			{
-				newBook = newApp.Workbooks.Add(Type.Missing);
-				Excel.Worksheet newSh1 = (Excel.Worksheet)newBook.Worksheets[3];
-				// Sheet 3 is deleted before sheet 2 so index 3 still exists. This expects a new
-				// workbook to have at least three sheets and leaves exactly one, which becomes the
-				// first target.
-				newSh1.Delete();
-				Excel.Worksheet newSh2 = (Excel.Worksheet)newBook.Worksheets[2];
-				newSh2.Delete();
-			}
-			this.ExcelApplication.ScreenUpdating = false;
-			
-			bool firstAdd = true;
-			foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
-			{
-				if (nd.Checked == true)
+				Excel.Workbook newBook;
+				//Add new sheet or in opened workbook
+				if (this.btnInOpen.Checked == true)
 				{
-					Excel.Workbook aBook;
-					// A Tag of "_____Closed" marks a file that is not open. Otherwise Tag holds
-					// the workbook's name in ExcelApplication.
-					if ((string)nd.Tag == "_____Closed")
+					newBook = this.ExcelApplication.ActiveWorkbook;
+				}
+				else 
+				{
+					newBook = newApp.Workbooks.Add(Type.Missing);
+					// A new workbook has as many sheets as Excel's options give. All but the first are
+					// deleted, from the last, which leaves exactly one, the first target.
+					while (newBook.Worksheets.Count > 1)
+						((Excel.Worksheet)newBook.Worksheets[newBook.Worksheets.Count]).Delete();
+				}
+				this.ExcelApplication.ScreenUpdating = false;
+			
+				bool firstAdd = true;
+				foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
+				{
+					if (nd.Checked == true)
 					{
-						// The third argument opens the file read-only, and it is closed below
-						// without saving, so source files are not written.
-						aBook = newApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
-					}
-					else
-					{
-						aBook = this.ExcelApplication.Workbooks[nd.Tag];
-					}
-					
-					foreach (TreeNode childNd in nd.Nodes)
-					{
-						if (childNd.Checked == true)
+						Excel.Workbook aBook;
+						// A Tag of "_____Closed" marks a file that is not open. Otherwise Tag holds
+						// the workbook's name in ExcelApplication.
+						if ((string)nd.Tag == "_____Closed")
 						{
-							Application.DoEvents();
-							if (prg.bCancel)
+							// The third argument opens the file read-only, and it is closed below
+							// without saving, so source files are not written.
+							aBook = newApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+						}
+						else
+						{
+							aBook = this.ExcelApplication.Workbooks[nd.Tag];
+						}
+					
+						foreach (TreeNode childNd in nd.Nodes)
+						{
+							if (childNd.Checked == true)
 							{
-								break;
-							}
-							Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
-							string nameAdd = aSh.Name;
+								Application.DoEvents();
+								if (prg.bCancel)
+								{
+									break;
+								}
+								Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
+								string nameAdd = aSh.Name;
 
-							//Need count sheets with this name SHEET
-							if (nameCount.ContainsKey(nameAdd))
-							{
-								// The count is kept per original sheet name across all workbooks.
-								// Under the increment rule, the third "Sheet1" becomes "Sheet1_3".
-								nameCount[nameAdd] = nameCount[nameAdd] + 1;
-							}
-							else
-							{
-								nameCount[nameAdd] = 1;
-							}
+								//Need count sheets with this name SHEET
+								if (nameCount.ContainsKey(nameAdd))
+								{
+									// The count is kept per original sheet name across all workbooks.
+									// Under the increment rule, the third "Sheet1" becomes "Sheet1_3".
+									nameCount[nameAdd] = nameCount[nameAdd] + 1;
+								}
+								else
+								{
+									nameCount[nameAdd] = 1;
+								}
 							
-							//SUFFIX -------------------
-							if (this.btnIncrement.Checked == true) //Increment
-							{
-								nameAdd += "_" + nameCount[nameAdd].ToString();
-							}
-							else if (this.btnName.Checked == true) //Name Book
-							{
-								string nameBook = aBook.Name;
-
-								//Remove 'xls' from name
-								int iXls = nameBook.LastIndexOf(".xls");
-								if (iXls > -1)
+								//SUFFIX -------------------
+								if (this.btnIncrement.Checked == true) //Increment
 								{
-									nameBook = nameBook.Remove(iXls);
+									nameAdd += "_" + nameCount[nameAdd].ToString();
+								}
+								else if (this.btnName.Checked == true) //Name Book
+								{
+									string nameBook = aBook.Name;
+
+									//Remove 'xls' from name
+									int iXls = nameBook.LastIndexOf(".xls");
+									if (iXls > -1)
+									{
+										nameBook = nameBook.Remove(iXls);
+									}
+
+									nameAdd += "_" + nameBook;
 								}
 
-								nameAdd += "_" + nameBook;
-							}
-
-							// In open-workbook mode, sheets already in the active workbook are
-							// only renamed in place, not copied.
-							if (this.btnInOpen.Checked == true && aBook == this.ExcelApplication.ActiveWorkbook)
-							{
-								if (this.btnNewPage.Checked == false)
+								// In open-workbook mode, sheets already in the active workbook are
+								// only renamed in place, not copied.
+								if (this.btnInOpen.Checked == true && aBook == this.ExcelApplication.ActiveWorkbook)
 								{
-									aSh.Name = nameAdd;
+									if (this.btnNewPage.Checked == false)
+									{
+										aSh.Name = nameAdd;
+									}
 								}
-							}
-							else //File != Active (copy sheet)
-							{
-								Excel.Range cell = aSh.UsedRange;
-								Clipboard.Clear();
-
-								//Address of start cell
-								string addrStart = cell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
-								// "B3:F20" becomes "B3"; a single-cell address has no colon.
-								// Pasting at the same address keeps the data at its original
-								// position.
-								int iColon = addrStart.IndexOf(':');
-								if (iColon > -1)
+								else //File != Active (copy sheet)
 								{
-									addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
-								}
+									Excel.Range cell = aSh.UsedRange;
+									Clipboard.Clear();
+
+									//Address of start cell
+									string addrStart = cell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
+									// "B3:F20" becomes "B3"; a single-cell address has no colon.
+									// Pasting at the same address keeps the data at its original
+									// position.
+									int iColon = addrStart.IndexOf(':');
+									if (iColon > -1)
+									{
+										addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
+									}
 								
 
-								//Copy page from aBook
-								cell.Copy(Type.Missing);
-								Excel.Worksheet newSh;
+									//Copy page from aBook
+									cell.Copy(Type.Missing);
+									Excel.Worksheet newSh;
 								
-								//first sheet
-								if (this.btnInNew.Checked == true && firstAdd != false)
-								{
-									newSh = (Excel.Worksheet)newBook.Worksheets[1];
-								}
-								else //NewBook or created
-								{
-									newSh = (Excel.Worksheet)newBook.Worksheets.Add(
-										Type.Missing,
-										newBook.Worksheets[newBook.Worksheets.Count],
-										Type.Missing,
-										Type.Missing);
-								}
-								Excel.Range startCell = newSh.get_Range(addrStart, Type.Missing);
-								newSh.Paste(startCell, Type.Missing);
-								Clipboard.Clear();
+									//first sheet
+									if (this.btnInNew.Checked == true && firstAdd != false)
+									{
+										newSh = (Excel.Worksheet)newBook.Worksheets[1];
+									}
+									else //NewBook or created
+									{
+										newSh = (Excel.Worksheet)newBook.Worksheets.Add(
+											Type.Missing,
+											newBook.Worksheets[newBook.Worksheets.Count],
+											Type.Missing,
+											Type.Missing);
+									}
+									Excel.Range startCell = newSh.get_Range(addrStart, Type.Missing);
+									newSh.Paste(startCell, Type.Missing);
+									Clipboard.Clear();
 
-								if (this.btnNewPage.Checked == false)
-								{
-									// Excel rejects a duplicate or invalid sheet name with an
-									// exception. That exception ends the run in the catch of
-									// pageFinish_CloseFromNext.
-									newSh.Name = nameAdd;
+									if (this.btnNewPage.Checked == false)
+									{
+										// Excel rejects a duplicate or invalid sheet name with an
+										// exception. That exception ends the run in the catch of
+										// pageFinish_CloseFromNext.
+										newSh.Name = nameAdd;
+									}
+									firstAdd = false;
 								}
-								firstAdd = false;
 							}
 						}
-					}
 
-					// This also runs after a cancel break out of the sheet loop, so an opened file
-					// is closed before the book loop exits.
-					if ((string)nd.Tag == "_____Closed")
-					{
-						aBook.Close(false, "", false);
-						if (Marshal.IsComObject(aBook))
-							Marshal.ReleaseComObject(aBook);
-						aBook = null;
-					}
+						// This also runs after a cancel break out of the sheet loop, so an opened file
+						// is closed before the book loop exits.
+						if ((string)nd.Tag == "_____Closed")
+						{
+							aBook.Close(false, "", false);
+							if (Marshal.IsComObject(aBook))
+								Marshal.ReleaseComObject(aBook);
+							aBook = null;
+						}
 
-					if (prg.bCancel)
-					{
-						break;
+						if (prg.bCancel)
+						{
+							break;
+						}
+						prg.prgMain.Increment(1);
 					}
-					prg.prgMain.Increment(1);
+				}
+			
+				// The new workbook is saved in the xls workbook format, and only when the run was not
+				// cancelled.
+				if (this.btnInNew.Checked == true && !prg.bCancel)
+				{
+					//		SAVE NEW FILE
+					newBook.SaveAs(this.txtInNew.Text, 
+						Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, 
+						Type.Missing, Type.Missing, Type.Missing, 
+						Excel.XlSaveAsAccessMode.xlNoChange, 
+						Type.Missing, Type.Missing, Type.Missing, Type.Missing); 
 				}
 			}
-			
-			// The new workbook is saved in the xls workbook format, and only when the run was not
-			// cancelled.
-			if (this.btnInNew.Checked == true && !prg.bCancel)
+			finally
 			{
-				//		SAVE NEW FILE
-				newBook.SaveAs(this.txtInNew.Text, 
-					Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, 
-					Type.Missing, Type.Missing, Type.Missing, 
-					Excel.XlSaveAsAccessMode.xlNoChange, 
-					Type.Missing, Type.Missing, Type.Missing, Type.Missing); 
+				//		QUIT
+				newApp.Quit();
+				if (newApp != null && Marshal.IsComObject(newApp))
+					Marshal.ReleaseComObject(newApp);
+				newApp = null;
+				// Collecting and waiting for finalizers releases the remaining COM wrappers so the
+				// hidden Excel process can exit.
+				GC.Collect();
+				GC.WaitForPendingFinalizers();
+				this.ExcelApplication.ScreenUpdating = true;
 			}
-			//		QUIT
-			newApp.Quit();
-			if (newApp != null && Marshal.IsComObject(newApp))
-				Marshal.ReleaseComObject(newApp);
-			newApp = null;
-			// Collecting and waiting for finalizers releases the remaining COM wrappers so the
-			// hidden Excel process can exit.
-			GC.Collect();
-			GC.WaitForPendingFinalizers();
-			this.ExcelApplication.ScreenUpdating = true;
 		}
 
 		private void Do_Sheet(ProgressDlg prg)
 		{
 			Excel.Application newApp = new Excel.ApplicationClass();
 			newApp.Visible = false;
-			// The result always goes to the user's active workbook. A new sheet is appended after
-			// its last sheet.
-			Excel.Workbook oldBook = this.ExcelApplication.ActiveWorkbook;
-			this.ExcelApplication.ScreenUpdating = false;
-			Excel.Worksheet newSh;
-			
-			//Add new sheet or in active
-			if (this.btnNewSheet.Checked == true)
+			try
 			{
-				newSh = (Excel.Worksheet)oldBook.Worksheets.Add(
-					Type.Missing,
-					oldBook.Worksheets[oldBook.Worksheets.Count],
-					Type.Missing,
-					Type.Missing);
-			}
-			else
-			{
-				newSh = (Excel.Worksheet)oldBook.ActiveSheet;
-			}
+				// The result always goes to the user's active workbook. A new sheet is appended after
+				// its last sheet.
+				Excel.Workbook oldBook = this.ExcelApplication.ActiveWorkbook;
+				this.ExcelApplication.ScreenUpdating = false;
+				Excel.Worksheet newSh;
 			
-			bool firstAdd = true;
-			int iStart = 1, iCol = 1, iRow = 1;
-			
-			Excel.Range cell2 = null;
-			bool isEmpty = false;
-			// In current-cell mode, blocks start at the selection's row and column, and iStart
-			// follows the stacking direction. Otherwise everything starts at A1.
-			if (btnCurrentCell.Checked)
-			{
-				Excel.Range cellActive = (Excel.Range)this.ExcelApplication.Selection;
-				iCol = cellActive.Column;
-				iRow = cellActive.Row;
-			
-				if (btnUpDown.Checked)
+				//Add new sheet or in active
+				if (this.btnNewSheet.Checked == true)
 				{
-					iStart = iRow;
+					newSh = (Excel.Worksheet)oldBook.Worksheets.Add(
+						Type.Missing,
+						oldBook.Worksheets[oldBook.Worksheets.Count],
+						Type.Missing,
+						Type.Missing);
 				}
 				else
 				{
-					iStart = iCol;
+					newSh = (Excel.Worksheet)oldBook.ActiveSheet;
 				}
-				// This snapshot of the target's data is taken before anything is pasted. A single
-				// cell with no value counts as an empty sheet.
-				cell2 = newSh.UsedRange;
-				if (cell2.Count == 1 && cell2.Value==null)
-				{
-					isEmpty = true;
-				}
-			}
 			
-			Clipboard.Clear();
-			foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
-			{
-				if (nd.Checked == true)
+				bool firstAdd = true;
+				int iStart = 1, iCol = 1, iRow = 1;
+			
+				Excel.Range cell2 = null;
+				bool isEmpty = false;
+				// In current-cell mode, blocks start at the selection's row and column, and iStart
+				// follows the stacking direction. Otherwise everything starts at A1.
+				if (btnCurrentCell.Checked)
 				{
-					Excel.Workbook aBook;
-					if ((string)nd.Tag == "_____Closed")
+					Excel.Range cellActive = (Excel.Range)this.ExcelApplication.Selection;
+					iCol = cellActive.Column;
+					iRow = cellActive.Row;
+			
+					if (btnUpDown.Checked)
 					{
-						aBook = newApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+						iStart = iRow;
 					}
 					else
 					{
-						aBook = this.ExcelApplication.Workbooks[nd.Tag];
+						iStart = iCol;
 					}
-					
-					foreach (TreeNode childNd in nd.Nodes)
+					// This snapshot of the target's data is taken before anything is pasted. A single
+					// cell with no value counts as an empty sheet.
+					cell2 = newSh.UsedRange;
+					if (cell2.Count == 1 && cell2.Value==null)
 					{
-						if (childNd.Checked == true)
+						isEmpty = true;
+					}
+				}
+			
+				Clipboard.Clear();
+				foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
+				{
+					if (nd.Checked == true)
+					{
+						Excel.Workbook aBook;
+						if ((string)nd.Tag == "_____Closed")
 						{
-							Application.DoEvents();
-							if (prg.bCancel)
+							aBook = newApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+						}
+						else
+						{
+							aBook = this.ExcelApplication.Workbooks[nd.Tag];
+						}
+					
+						foreach (TreeNode childNd in nd.Nodes)
+						{
+							if (childNd.Checked == true)
 							{
-								break;
-							}
-							Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
-							Excel.Range cell;
-							
-							// When the target sheet is itself a chosen source, its pre-paste data
-							// (cell2) is copied rather than the range grown by earlier pastes. An
-							// empty target is skipped.
-							if ((aSh == newSh) && btnCurrentCell.Checked)
-							{
-								if (isEmpty)
-									continue;
-								else
-									cell = cell2;
-							}
-							else
-							{
-								cell = aSh.UsedRange;
-							}
-							if (cell != null)
-							{
-								Clipboard.Clear();
-								cell.Copy(Type.Missing);
-								Excel.Range cell1 = newSh.UsedRange;
-								if (!firstAdd)
+								Application.DoEvents();
+								if (prg.bCancel)
 								{
+									break;
+								}
+								Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
+								Excel.Range cell;
+							
+								// When the target sheet is itself a chosen source, its pre-paste data
+								// (cell2) is copied rather than the range grown by earlier pastes. An
+								// empty target is skipped.
+								if ((aSh == newSh) && btnCurrentCell.Checked)
+								{
+									if (isEmpty)
+										continue;
+									else
+										cell = cell2;
+								}
+								else
+								{
+									cell = aSh.UsedRange;
+								}
+								if (cell != null)
+								{
+									Clipboard.Clear();
+									cell.Copy(Type.Missing);
+									Excel.Range cell1 = newSh.UsedRange;
+									if (!firstAdd)
+									{
+										if (btnLeftRight.Checked)
+										{
+											// The next start is the column after the last one used.
+											// The sheet's UsedRange grows with each paste, so blocks
+											// line up side by side.
+											iStart = cell1.Column + cell1.Columns.Count;
+										}
+										else
+										{
+											// Example: the selection is C5 and the target is empty. A
+											// first block of 10 rows fills rows 5 to 14, so UsedRange
+											// is rows 5 to 14 and the next block starts at row 15, or
+											// 16 with the empty-row option. Data above the selection
+											// only moves UsedRange's first row.
+											iStart = cell1.Row + cell1.Rows.Count;
+										}
+									}
+									// The gap row or column is added only between blocks, never before
+									// the first one.
+									if (checkEmptyRow.Checked && !firstAdd)
+									{
+										iStart++;
+									}
+									if (firstAdd)
+									{
+										firstAdd = false;
+									}
+
+									//Need convert R1C1 in A1
+									String str;
 									if (btnLeftRight.Checked)
 									{
-										// The next start is the first column plus the columns used
-										// so far. The sheet's UsedRange grows with each paste, so
-										// blocks line up side by side.
-										iStart = iCol + cell1.Columns.Count;
+										str = "R" + iRow.ToString() + "C" + iStart.ToString();
 									}
 									else
 									{
-										// Example: the selection is C5 and the target is empty. A
-										// first block of 10 rows fills rows 5 to 14, so UsedRange
-										// has 10 rows and the next block starts at row 15, or 16
-										// with the empty-row option.
-										iStart = iRow + cell1.Rows.Count;
+										str = "R" + iStart.ToString() + "C" + iCol.ToString();
 									}
-								}
-								// The gap row or column is added only between blocks, never before
-								// the first one.
-								if (checkEmptyRow.Checked && !firstAdd)
-								{
-									iStart++;
-								}
-								if (firstAdd)
-								{
-									firstAdd = false;
-								}
+									// This turns the row/column pair into an A1 address for get_Range.
+									// For example, "R15C3" becomes "$C$15".
+									string addrPaste = (string)this.ExcelApplication.ConvertFormula(
+										str, Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1, 
+										Type.Missing, Type.Missing);
 
-								//Need convert R1C1 in A1
-								String str;
-								if (btnLeftRight.Checked)
-								{
-									str = "R" + iRow.ToString() + "C" + iStart.ToString();
+									Excel.Range startCell = newSh.get_Range(addrPaste, Type.Missing);
+									newSh.Paste(startCell, Type.Missing);
+									Clipboard.Clear();
 								}
-								else
-								{
-									str = "R" + iStart.ToString() + "C" + iCol.ToString();
-								}
-								// This turns the row/column pair into an A1 address for get_Range.
-								// For example, "R15C3" becomes "$C$15".
-								string addrPaste = (string)this.ExcelApplication.ConvertFormula(
-									str, Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1, 
-									Type.Missing, Type.Missing);
-
-								Excel.Range startCell = newSh.get_Range(addrPaste, Type.Missing);
-								newSh.Paste(startCell, Type.Missing);
-								Clipboard.Clear();
 							}
 						}
-					}
 
-					if ((string)nd.Tag == "_____Closed")
-					{
-						aBook.Close(false, "", false);
-						if (Marshal.IsComObject(aBook))
-							Marshal.ReleaseComObject(aBook);
-						aBook = null;
-					}
+						if ((string)nd.Tag == "_____Closed")
+						{
+							aBook.Close(false, "", false);
+							if (Marshal.IsComObject(aBook))
+								Marshal.ReleaseComObject(aBook);
+							aBook = null;
+						}
 
-					if (prg.bCancel)
-					{
-						break;
+						if (prg.bCancel)
+						{
+							break;
+						}
+						prg.prgMain.Increment(1);
 					}
-					prg.prgMain.Increment(1);
 				}
 			}
-			this.ExcelApplication.ScreenUpdating = true;
-			
-			newApp.Quit();
-			if (newApp != null && Marshal.IsComObject(newApp))
-				Marshal.ReleaseComObject(newApp);
-			newApp = null;
-			GC.Collect();
+			finally
+			{
+				// Also after an error, the screen is turned back on and the hidden instance quit.
+				this.ExcelApplication.ScreenUpdating = true;
+				newApp.Quit();
+				if (newApp != null && Marshal.IsComObject(newApp))
+					Marshal.ReleaseComObject(newApp);
+				newApp = null;
+				GC.Collect();
+			}
 		}
 		
 		private void Do_ManyFiles(ProgressDlg prg)
@@ -1107,164 +1117,177 @@ namespace PelriRia.ConsolidationManager
 			Excel.Application saveApp = new Excel.ApplicationClass();
 			saveApp.Visible = false;
 
-			foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
+			try
 			{
-				if (nd.Checked == true)
+				foreach (TreeNode nd in this.selectBooksControl.treeMain.Nodes)
 				{
-					Excel.Workbook aBook;
-					if ((string)nd.Tag == "_____Closed")
+					if (nd.Checked == true)
 					{
-						aBook = addApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
-					}
-					else
-					{
-						aBook = this.ExcelApplication.Workbooks[nd.Tag];
-					}
+						Excel.Workbook aBook;
+						if ((string)nd.Tag == "_____Closed")
+						{
+							aBook = addApp.Workbooks.Open(nd.Text, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, false);
+						}
+						else
+						{
+							aBook = this.ExcelApplication.Workbooks[nd.Tag];
+						}
 
-					foreach (TreeNode childNd in nd.Nodes)
-					{
-						Application.DoEvents();
+						foreach (TreeNode childNd in nd.Nodes)
+						{
+							Application.DoEvents();
+							if (prg.bCancel)
+							{
+								break;
+							}
+							if (childNd.Checked == true)
+							{
+								Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
+							
+								string nameAdd = aSh.Name;
+								Excel.Workbook newBook;
+								// A repeated sheet name goes into the result workbook already made for
+								// that name.
+								if (NameCount.ContainsKey(nameAdd))
+								{	
+									NameCount[nameAdd] = NameCount[nameAdd] + 1;
+									//Name book this name in Dictionary
+									newBook = saveApp.Workbooks[NewBooks[nameAdd]];
+								}
+								else
+								{
+									newBook = saveApp.Workbooks.Add(Type.Missing);
+									// A new workbook has as many sheets as Excel's options give; all but the
+									// first are deleted, from the last.
+									while (newBook.Worksheets.Count > 1)
+										((Excel.Worksheet)newBook.Worksheets[newBook.Worksheets.Count]).Delete();
+									NameCount[nameAdd] = 1;
+									NewBooks[nameAdd] = newBook.Name;
+								}
+
+								Excel.Worksheet nSh;
+								// A count of 1 means the workbook was just created, so its single
+								// remaining sheet is reused.
+								if (NameCount[nameAdd] == 1) //Add in this workbook
+								{
+									nSh = (Excel.Worksheet)newBook.Worksheets[1];
+								}
+								else //Make new Sheet
+								{
+									nSh = (Excel.Worksheet)newBook.Worksheets.Add(Type.Missing, 
+										newBook.Worksheets[newBook.Worksheets.Count], Type.Missing, Type.Missing);
+								}
+
+								//SUFFIX -------------------
+								if (this.btnIncrement.Checked == true) //Increment
+								{
+									nameAdd += "_" + NameCount[nameAdd].ToString();
+								}
+								else if (this.btnName.Checked == true) //Name Book
+								{
+									string nameBook = aBook.Name;
+
+									//Remove 'xls' from name
+									int iXls = nameBook.LastIndexOf(".xls");
+									if (iXls > -1)
+									{
+										nameBook = nameBook.Remove(iXls);
+									}
+
+									nameAdd += "_" + nameBook;
+								}
+
+								//Copy from have sheet (aSh)
+								Excel.Range cell = aSh.UsedRange;
+								Clipboard.Clear();
+
+								string addrStart = cell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
+								int iColon = addrStart.IndexOf(':');
+								if (iColon > -1)
+								{
+									addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
+								}
+
+								cell.Copy(Type.Missing);
+								Excel.Range startCell = nSh.get_Range(addrStart, Type.Missing);
+								nSh.Paste(startCell, Type.Missing);
+								Clipboard.Clear();
+							
+								if (this.btnNewPage.Checked == false)
+								{
+									nSh.Name = nameAdd;
+								}
+							}
+						}
+
+						if ((string)nd.Tag == "_____Closed")
+						{
+							aBook.Close(false, "", false);
+							if (Marshal.IsComObject(aBook))
+								Marshal.ReleaseComObject(aBook);
+							aBook = null;
+						}
+
 						if (prg.bCancel)
 						{
 							break;
 						}
-						if (childNd.Checked == true)
-						{
-							Excel.Worksheet aSh = (Excel.Worksheet)aBook.Sheets[childNd.Text];
-							
-							string nameAdd = aSh.Name;
-							Excel.Workbook newBook;
-							// A repeated sheet name goes into the result workbook already made for
-							// that name.
-							if (NameCount.ContainsKey(nameAdd))
-							{	
-								NameCount[nameAdd] = NameCount[nameAdd] + 1;
-								//Name book this name in Dictionary
-								newBook = saveApp.Workbooks[NewBooks[nameAdd]];
-							}
-							else
-							{
-								newBook = saveApp.Workbooks.Add(Type.Missing);
-								Excel.Worksheet newSh1 = (Excel.Worksheet)newBook.Worksheets[3];
-								newSh1.Delete();
-								Excel.Worksheet newSh2 = (Excel.Worksheet)newBook.Worksheets[2];
-								newSh2.Delete();
-								NameCount[nameAdd] = 1;
-								NewBooks[nameAdd] = newBook.Name;
-							}
-
-							Excel.Worksheet nSh;
-							// A count of 1 means the workbook was just created, so its single
-							// remaining sheet is reused.
-							if (NameCount[nameAdd] == 1) //Add in this workbook
-							{
-								nSh = (Excel.Worksheet)newBook.Worksheets[1];
-							}
-							else //Make new Sheet
-							{
-								nSh = (Excel.Worksheet)newBook.Worksheets.Add(Type.Missing, 
-									newBook.Worksheets[newBook.Worksheets.Count], Type.Missing, Type.Missing);
-							}
-
-							//SUFFIX -------------------
-							if (this.btnIncrement.Checked == true) //Increment
-							{
-								nameAdd += "_" + NameCount[nameAdd].ToString();
-							}
-							else if (this.btnName.Checked == true) //Name Book
-							{
-								string nameBook = aBook.Name;
-
-								//Remove 'xls' from name
-								int iXls = nameBook.LastIndexOf(".xls");
-								if (iXls > -1)
-								{
-									nameBook = nameBook.Remove(iXls);
-								}
-
-								nameAdd += "_" + nameBook;
-							}
-
-							//Copy from have sheet (aSh)
-							Excel.Range cell = aSh.UsedRange;
-							Clipboard.Clear();
-
-							string addrStart = cell.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
-							int iColon = addrStart.IndexOf(':');
-							if (iColon > -1)
-							{
-								addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
-							}
-
-							cell.Copy(Type.Missing);
-							Excel.Range startCell = nSh.get_Range(addrStart, Type.Missing);
-							nSh.Paste(startCell, Type.Missing);
-							Clipboard.Clear();
-							
-							if (this.btnNewPage.Checked == false)
-							{
-								nSh.Name = nameAdd;
-							}
-						}
+						prg.prgMain.Increment(1);
 					}
+				}
+				addApp.Quit();
+				if (addApp != null && Marshal.IsComObject(addApp))
+					Marshal.ReleaseComObject(addApp);
+				addApp = null;
 
-					if ((string)nd.Tag == "_____Closed")
+				// On cancel, nothing is saved.
+				if (prg.bCancel) return;
+
+				//		SAVE NEW FILES
+				int counter = 1;
+				foreach (string wStr in NewBooks.Keys)
+				{
+					Excel.Workbook aBook = saveApp.Workbooks[NewBooks[wStr]];
+					string Path;
+					if (btnSheetName.Checked)
 					{
-						aBook.Close(false, "", false);
-						if (Marshal.IsComObject(aBook))
-							Marshal.ReleaseComObject(aBook);
-						aBook = null;
+						// For example, folder "C:\Out" and sheet "Jan" give "C:\Out\Jan.xls".
+						Path = this.txtWhereSave.Text + "\\" + wStr + ".xls";
 					}
-
-					if (prg.bCancel)
+					else
 					{
-						break;
+						// With keyword "Report", files are named Report_1.xls, Report_2.xls and so on,
+						// in the order NewBooks.Keys yields them.
+						Path = this.txtWhereSave.Text + "\\" + this.txtMainWord.Text + "_" + counter.ToString() + ".xls";
+						counter++;
 					}
-					prg.prgMain.Increment(1);
+				
+					aBook.SaveAs(Path, 
+						Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, 
+						Type.Missing, Type.Missing, Type.Missing, 
+						Excel.XlSaveAsAccessMode.xlNoChange, 
+						Type.Missing, Type.Missing, Type.Missing, Type.Missing); 
+				
+					aBook.Close(false, "", false);
+
 				}
 			}
-			addApp.Quit();
-			if (addApp != null && Marshal.IsComObject(addApp))
-				Marshal.ReleaseComObject(addApp);
-			addApp = null;
-
-			// On cancel, nothing is saved.
-			if (prg.bCancel) return;
-
-			//		SAVE NEW FILES
-			int counter = 1;
-			foreach (string wStr in NewBooks.Keys)
+			finally
 			{
-				Excel.Workbook aBook = saveApp.Workbooks[NewBooks[wStr]];
-				string Path;
-				if (btnSheetName.Checked)
+				// After an error, and on cancel, the instances still running are quit too.
+				if (addApp != null)
 				{
-					// For example, folder "C:\Out" and sheet "Jan" give "C:\Out\Jan.xls".
-					Path = this.txtWhereSave.Text + "\\" + wStr + ".xls";
+					addApp.Quit();
+					if (Marshal.IsComObject(addApp))
+						Marshal.ReleaseComObject(addApp);
 				}
-				else
-				{
-					// With keyword "Report", files are named Report_1.xls, Report_2.xls and so on,
-					// in the order NewBooks.Keys yields them.
-					Path = this.txtWhereSave.Text + "\\" + this.txtMainWord.Text + "_" + counter.ToString() + ".xls";
-					counter++;
-				}
-				
-				aBook.SaveAs(Path, 
-					Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, 
-					Type.Missing, Type.Missing, Type.Missing, 
-					Excel.XlSaveAsAccessMode.xlNoChange, 
-					Type.Missing, Type.Missing, Type.Missing, Type.Missing); 
-				
-				aBook.Close(false, "", false);
+				saveApp.Quit();
 
+				if (saveApp != null && Marshal.IsComObject(saveApp))
+					Marshal.ReleaseComObject(saveApp);
+				saveApp = null;
+				GC.Collect();
 			}
-			saveApp.Quit();
-
-			if (saveApp != null && Marshal.IsComObject(saveApp))
-				Marshal.ReleaseComObject(saveApp);
-			saveApp = null;
-			GC.Collect();
 		}
 		#endregion
 

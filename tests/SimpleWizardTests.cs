@@ -12,17 +12,24 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace ConsolidationManager.Tests
 {
 	/// <summary>The Simple wizard driven from the toolbar's Simple button through its pages to Finish.</summary>
-	public class SimpleWizardTests
+	public class SimpleWizardTests : IDisposable
 	{
 		static readonly string AllOK = Res("AllOK");
 
-		/// <summary>Do_File into a new file: every chosen sheet, at its place, under Sheet1_1 … Sheet3_2.</summary>
+		/// <summary>Excel's option back to three sheets in a new workbook, as the other tests' books expect.</summary>
+		public void Dispose()
+		{
+			new Excel.ApplicationClass().SheetsInNewWorkbook = 3;
+		}
+
+		/// <summary>Do_File into a new file, with one sheet in a new workbook: every chosen sheet, at its place, under Sheet1_1 … Sheet3_2.</summary>
 		[Fact]
 		public void FileJoinsSheetsIntoNewFile()
 		{
 			string d = Harness.TempDir(), o = Path.Combine(d, "out.xls");
 			Excel.Application app;
 			SimpleForm f = Start(out app, "btnFile", Two(d));
+			app.SheetsInNewWorkbook = 1;
 			Next(f);
 			Set(f, "btnInNew");
 			Harness.Field<TextBox>(f, "txtInNew").Text = o;
@@ -55,13 +62,14 @@ namespace ConsolidationManager.Tests
 			Assert.Null(V(b, "Sheet4", "B4"));
 		}
 
-		/// <summary>Do_ManyFiles by sheet name: &lt;folder&gt;\&lt;sheet&gt;.xls holds that sheet of every book.</summary>
+		/// <summary>Do_ManyFiles by sheet name, with one sheet in a new workbook: &lt;folder&gt;\&lt;sheet&gt;.xls holds that sheet of every book.</summary>
 		[Fact]
 		public void ManyFilesWritesOneFilePerSheetName()
 		{
 			string d = Harness.TempDir(), o = Harness.TempDir();
 			Excel.Application app;
 			SimpleForm f = Start(out app, "btnManyFiles", Two(d));
+			app.SheetsInNewWorkbook = 1;
 			Next(f);
 			Harness.Field<TextBox>(f, "txtWhereSave").Text = o;
 			Next(f);
@@ -127,7 +135,10 @@ namespace ConsolidationManager.Tests
 			Assert.Equal("b1", V(b, "Sheet4", "A1"));
 		}
 
-		/// <summary>Do_Sheet from the selected cell with an empty row between blocks; across puts blocks side by side.</summary>
+		/// <summary>
+		/// Do_Sheet from the selected cell with an empty row between blocks; across puts blocks side by side;
+		/// data above the selected cell leaves the blocks right under each other.
+		/// </summary>
 		[Fact]
 		public void SheetFromSelectedCellWithGapAndAcross()
 		{
@@ -153,6 +164,16 @@ namespace ConsolidationManager.Tests
 			Assert.Equal(AllOK, Finish(f));
 			Excel.Workbook b = app.ActiveWorkbook;
 			Assert.Equal(new object[] { "a1", 2.0, "b1", "x", null }, new[] { "A1", "B2", "C1", "D1", "A3" }.Select(a => V(b, "Sheet4", a)));
+
+			f = Start(out app, "btnSheet", Two(d));
+			t = (Excel.Worksheet)app.ActiveWorkbook.Worksheets[3];
+			t.get_Range("A1", Type.Missing).Value = "top";
+			t.get_Range("C5", Type.Missing).Select();
+			Next(f);
+			Set(f, "btnCurrentCell");
+			Next(f);
+			Assert.Equal(AllOK, Finish(f));
+			Assert.Equal(new object[] { "top", "a1", 2.0, "b1", "x", "top" }, new[] { "A1", "C5", "D6", "C7", "C8", "C9" }.Select(a => t.get_Range(a, Type.Missing).Value));
 		}
 
 		/// <summary>A new file needs a path: Next is off without one, and a Next anyway shows ReqName and keeps the page.</summary>
@@ -196,9 +217,12 @@ namespace ConsolidationManager.Tests
 			Assert.Equal("x", V(Read(Path.Combine(o, "Report_2.xls")), "Sheet2_2", "B1"));
 		}
 
-		/// <summary>A rename that gives a duplicate name (book-name suffix on data.xls and data.xlsx) shows SimpleCFailed with the reason.</summary>
+		/// <summary>
+		/// A rename that gives a duplicate name (book-name suffix on data.xls and data.xlsx), or a book closed
+		/// before Finish, shows SimpleCFailed with the reason and turns Excel's screen updating back on.
+		/// </summary>
 		[Fact]
-		public void DuplicateNameFails()
+		public void FailuresShowReasonAndTurnScreenBackOn()
 		{
 			string d = Harness.TempDir(), o = Path.Combine(d, "out.xls");
 			object[][] s = { new object[] { 1.0 } };
@@ -213,6 +237,13 @@ namespace ConsolidationManager.Tests
 			Assert.Equal(string.Format(Res("SimpleCFailed"), "Cannot rename a sheet to 'Sheet1_data'."), msg);
 			Assert.False(File.Exists(o));
 			Assert.False(f.Visible);
+			Assert.True(app.ScreenUpdating);
+
+			f = Start(out app, "btnSheet", Two(d));
+			app.Workbooks["a.xls"].Close(false, "", false);
+			Next(f, 2);
+			Assert.StartsWith("Simple Consolidation Manager failed.", Finish(f));
+			Assert.True(app.ScreenUpdating);
 		}
 
 		/// <summary>Two books: a.xls (a1 at A1, 2 at B2) and b.xls (b1 at A1; x at B1 of Sheet2); b.xls is active.</summary>

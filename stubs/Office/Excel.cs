@@ -30,6 +30,9 @@ namespace Microsoft.Office.Interop.Excel
 		public bool Visible { get; set; }
 		public bool ScreenUpdating { get; set; }
 		public Workbook ActiveWorkbook { get; internal set; }
+		/// <summary>An option of Excel's: one value for every instance, as Excel keeps it in the user's settings.</summary>
+		public int SheetsInNewWorkbook { get { return sheetsInNewWorkbook; } set { sheetsInNewWorkbook = value; } }
+		static int sheetsInNewWorkbook = 3;
 		public object ActiveSheet => ActiveWorkbook?.ActiveSheet;
 		public object Selection => ActiveWorkbook?.active.selection;
 		/// <summary>Raised by Range.Select with the range's sheet and the range.</summary>
@@ -82,7 +85,7 @@ namespace Microsoft.Office.Interop.Excel
 		public Workbook Add(object Template)
 		{
 			var b = new Workbook(app, "Book" + ++app.bookNo, false);
-			for (int i = 1; i <= 3; i++)
+			for (int i = 1; i <= app.SheetsInNewWorkbook; i++)
 				b.sheets.Add(new Worksheet(b, "Sheet" + i));
 			return Opened(b);
 		}
