@@ -102,11 +102,14 @@ namespace PelriRia.ConsolidationManager
         }
 
         /// <summary>
-        /// Closing is cancelled and the form only hidden, so the same instance, with its tree and
-        /// FirstStart state, is reused on the next opening.
+        /// Closing by the user is cancelled and the form only hidden, so the same instance, with its
+        /// tree and FirstStart state, is reused on the next opening. Any other closing, such as
+        /// Windows shutting down, goes ahead.
         /// </summary>
         private void AdvancedForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             this.Hide();
         }
@@ -321,7 +324,7 @@ namespace PelriRia.ConsolidationManager
             if (this.FirstStart)
             {
                 this.FirstStart = false;
-                Excel.Range range = (Excel.Range)ExcelApplication.Selection;
+                Excel.Range range = ExcelApplication.Selection as Excel.Range;
                 if (range != null)
                 {
                     this.txtRange.Text = range.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);

@@ -499,9 +499,11 @@ namespace PelriRia.ConsolidationManager
 		public static void ShowHelp(string pageUrl)
 		{
 			// Only one help window is kept: a viewer still running from an earlier call is killed
-			// before the new one starts.
+			// and its handle freed before the new one starts.
 			if (process != null && !process.HasExited)
 				process.Kill();
+			if (process != null)
+				process.Dispose();
 			process = new Process();
 			process.StartInfo.FileName = "hh.exe";
 			// Example: with XmlCultureInfo "en" and page "/intro.htm" the argument is the help

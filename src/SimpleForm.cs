@@ -608,11 +608,13 @@ namespace PelriRia.ConsolidationManager
 
 		#region Destructor
 		/// <summary>
-		/// Closing only hides the form. The instance is kept and shown again, and VisibleChanged
-		/// then refreshes the alt button.
+		/// Closing by the user only hides the form. The instance is kept and shown again, and
+		/// VisibleChanged then refreshes the alt button. Any other closing goes ahead.
 		/// </summary>
 		private void SimpleForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			if (e.CloseReason != CloseReason.UserClosing)
+				return;
 			e.Cancel = true;
 			this.Hide();
 		}

@@ -69,6 +69,7 @@ namespace PelriRia.ConsolidationManager
 			// Writes the same two-letter code as the file, e.g. "ru".
 			RegistryKey rk = Registry.CurrentUser.CreateSubKey(@"Software\Office Assistance\Advanced Consolidation Manager");
 			rk.SetValue("Language", this.XmlCultureInfo);
+			rk.Close();
 		}
 		
 		public static string SettingsDirectory{

@@ -125,22 +125,23 @@ namespace ConsolidationManager.Tests
 			Connect c = Harness.Load(out app);
 			string chm = Path.GetDirectoryName(typeof(Connect).Assembly.Location) + @"\acm.en.chm::/htmls_en";
 			Button(app, "Help", "Contents ACM").Execute();
-			Process first = Harness.Field<Process>(c, "process"), second = null;
+			Process first = Harness.Field<Process>(c, "process");
 			try
 			{
 				Assert.Equal(chm + "/intro.htm", first.StartInfo.Arguments);
 				Assert.False(first.HasExited);
+				int id = first.Id;
 				Button(app, "Help", "License Agreement").Execute();
-				second = Harness.Field<Process>(c, "process");
-				Assert.True(first.WaitForExit(5000));
+				Process second = Harness.Field<Process>(c, "process");
+				Assert.True(SpinWait.SpinUntil(() => !Process.GetProcesses().Any(p => p.Id == id), 5000));
 				Assert.Equal(chm + "/license.htm", second.StartInfo.Arguments);
 				Assert.False(second.HasExited);
 			}
 			finally
 			{
-				foreach (Process p in new[] { first, second })
-					if (p != null && !p.HasExited)
-						p.Kill();
+				Process p = Harness.Field<Process>(c, "process");
+				if (!p.HasExited)
+					p.Kill();
 			}
 		}
 
