@@ -306,33 +306,27 @@ namespace PelriRia.ConsolidationManager
 		public IPictureDisp GetRegImage(IRibbonControl control) 
         { 
 			// Each call builds a fresh bitmap from the icon resource for the ribbon.
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.register_icon.ToBitmap();			
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.register_icon.ToBitmap());
 		}
 		public IPictureDisp GetHPImage(IRibbonControl control) 
 		{
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.web_page_icon.ToBitmap();			
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.web_page_icon.ToBitmap());
 		}
 		public IPictureDisp GetLicImage(IRibbonControl control) 
 		{
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.license_agreement_icon.ToBitmap();
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.license_agreement_icon.ToBitmap());
 		}
 		public IPictureDisp GetImage(IRibbonControl control)
 		{
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.consolidation_icon.ToBitmap();			
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.consolidation_icon.ToBitmap());
 		}
 		public IPictureDisp GetImageLanguageSwitch(IRibbonControl control)
 		{
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.language_icon.ToBitmap();			
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.language_icon.ToBitmap());
 		}
 		public IPictureDisp GetHelpImage(IRibbonControl control)
 		{
-			System.Drawing.Bitmap bmp=Resources.ConsolidationManager.help_icon.ToBitmap();			
-			return CustomAxHost.GetIPictureDispFromImage(bmp);
+			return CustomAxHost.GetIPictureDispFromImage(Resources.ConsolidationManager.help_icon.ToBitmap());
 		}
 		/// <summary>
 		/// Read by the ribbon when it queries the control; CheckRegister hides only the toolbar
