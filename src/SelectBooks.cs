@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
@@ -135,7 +134,7 @@ namespace PelriRia.ConsolidationManager
             {
                 fileDialog.Filter = Resources.ConsolidationManager.ExcelFilter2007;
             }
-            int countClosed = 0;
+            int countNotOpened = 0;
             List<String> NotOpened = new List<String>();
             if (fileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -150,7 +149,7 @@ namespace PelriRia.ConsolidationManager
                 // Counts nodes already in the tree, open workbooks included, not just the files
                 // picked now.
                 int countNodes = this.treeMain.Nodes.Count;
-                TreeNode[] tmpNode;
+                TreeNode[] foundNodes;
                 foreach (String fileName in fileDialog.FileNames)
                 {
                     // Unregistered copies stop once the tree holds three files. Example: empty
@@ -165,8 +164,8 @@ namespace PelriRia.ConsolidationManager
                     // Node names hold full paths for open and closed books alike, so a file
                     // already listed is found, skipped and reported below; sheet nodes have no
                     // name and never match.
-                    tmpNode = this.treeMain.Nodes.Find(fileName, true);
-                    if (tmpNode.Length == 0)
+                    foundNodes = this.treeMain.Nodes.Find(fileName, true);
+                    if (foundNodes.Length == 0)
                     {
                         TreeNode fileNode = new TreeNode(fileName);
                         // Tag marks: "_____Closed" for files read from disk, the workbook name for
@@ -188,7 +187,7 @@ namespace PelriRia.ConsolidationManager
                         catch (Exception)
                         {
                             fileNode.Remove();
-                            countClosed++;
+                            countNotOpened++;
                             NotOpened.Add(fileName);
                             continue;
                         }
@@ -208,7 +207,7 @@ namespace PelriRia.ConsolidationManager
                     }
                     else
                     {
-                        countClosed++;
+                        countNotOpened++;
                         NotOpened.Add(fileName);
                     }
                 }
@@ -230,15 +229,14 @@ namespace PelriRia.ConsolidationManager
                 GC.WaitForPendingFinalizers();
                 btnRemove.Enabled = treeMain.Nodes.Count > 0;
             }
-            if (countClosed > 0)
+            if (countNotOpened > 0)
             {
                 Thread.CurrentThread.CurrentUICulture = UserSettings.Current.Culture;
                 String StringForMsg = Resources.ConsolidationManager.NotOpenedMessage + "\r\n";
                 foreach (String str in NotOpened)
                 {
-                    StringForMsg += (String)str + "\r\n";
+                    StringForMsg += str + "\r\n";
                 }
-                Thread.CurrentThread.CurrentUICulture = UserSettings.Current.Culture;
                 MessageBox.Show(StringForMsg, "Advanced Consolidation Manager");
             }
             // Raised even when the dialog was cancelled.
@@ -342,7 +340,7 @@ namespace PelriRia.ConsolidationManager
             // workbooks open now.
             this.treeMain.Nodes.Clear();
             // Every workbook in the collection is listed, hidden ones included.
-            foreach (Excel.Workbook current in (IEnumerable)_ExcelApplication.Workbooks)
+            foreach (Excel.Workbook current in _ExcelApplication.Workbooks)
             {
                 TreeNode workbookNode = new TreeNode(current.FullName);
                 workbookNode.Name = current.FullName;

@@ -27,7 +27,6 @@ namespace PelriRia.ConsolidationManager
 
         private UserSettings()
         {
-            this.Culture = Thread.CurrentThread.CurrentCulture;
 			_culture = Thread.CurrentThread.CurrentUICulture;
 			_commandBarVisible = true;
 			_commandBarPosition = Office.MsoBarPosition.msoBarTop;
