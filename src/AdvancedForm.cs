@@ -66,7 +66,7 @@ namespace PelriRia.ConsolidationManager
         private AdvSelectBooks selectBooks;
         private ContextMenuStrip cntxMenuAltTextButton;
         private ToolStripMenuItem helpToolStripMenuItem;
-        private ToolStripMenuItem aboutPrograrmToolStripMenuItem;
+        private ToolStripMenuItem aboutProgramToolStripMenuItem;
         private ToolStripMenuItem registrationToolStripMenuItem;
         private ToolStripMenuItem licenseAgreementToolStripMenuItem;
         private ToolStripMenuItem internetHomepageToolStripMenuItem;
@@ -141,14 +141,14 @@ namespace PelriRia.ConsolidationManager
         /// </summary>
         private string FormatClosedBookName(string path)
         {
-            int i = path.LastIndexOf('\\');
-            string path2 = path;
-            if (i > 0)
+            int index = path.LastIndexOf('\\');
+            string bookName = path;
+            if (index > 0)
             {
-                path2 = path2.Insert(i + 1, "[");
-                path2 += "]";
+                bookName = bookName.Insert(index + 1, "[");
+                bookName += "]";
             }
-            return path2;
+            return bookName;
         }
         private void btnConsolidate_Click(object sender, System.EventArgs e)
         {
@@ -160,7 +160,7 @@ namespace PelriRia.ConsolidationManager
                 MessageBox.Show(ConsolidationManager.ReqNode, "Advanced Consolidation Manager");
                 return;
             }
-            List<string> list = new List<string>();
+            List<string> sources = new List<string>();
             if (txtRange.Text == "")
             {
                 System.Threading.Thread.CurrentThread.CurrentUICulture = UserSettings.Current.Culture;
@@ -178,40 +178,32 @@ namespace PelriRia.ConsolidationManager
             }
             try
             {
-                foreach (TreeNode treeNode in selectBooks.treeMain.Nodes)
+                foreach (TreeNode bookNode in selectBooks.treeMain.Nodes)
                 {
                     // A checked sheet under an unchecked workbook node is never added to the
                     // sources.
-                    if (treeNode.Checked)
+                    if (bookNode.Checked)
                     {
-                        foreach (TreeNode treeNode2 in treeNode.Nodes)
+                        foreach (TreeNode sheetNode in bookNode.Nodes)
                         {
-                            if (treeNode2.Checked)
+                            if (sheetNode.Checked)
                             {
                                 string item;
                                 // A closed workbook node is marked by this tag and keeps its full
                                 // path in Text. Its reference is quoted:
                                 // 'C:\Data\[Book.xlsx]Sheet1'!R2C2:R5C3.
-                                if ((string)treeNode.Tag == "_____Closed")
+                                if ((string)bookNode.Tag == "_____Closed")
                                 {
-                                    item = "'" + FormatClosedBookName(treeNode.Text) + treeNode2.Text + "'!" + this.CurrentRange;
+                                    item = "'" + FormatClosedBookName(bookNode.Text) + sheetNode.Text + "'!" + this.CurrentRange;
                                 }
                                 else
                                 {
                                     // For an open workbook, Tag holds the workbook name. The
                                     // reference is quoted too, as a name may hold spaces, giving
                                     // for example '[Book 1.xlsx]Sheet1'!R2C2:R5C3.
-                                    item = string.Concat(new object[]
-                                    {
-                                        "'[",
-                                        treeNode.Tag,
-                                        "]",
-                                        treeNode2.Text,
-                                        "'!",
-                                        CurrentRange
-                                    });
+                                    item = "'[" + bookNode.Tag + "]" + sheetNode.Text + "'!" + CurrentRange;
                                 }
-                                list.Add(item);
+                                sources.Add(item);
                             }
                         }
                     }
@@ -221,19 +213,18 @@ namespace PelriRia.ConsolidationManager
                 {
                     // This sheet is passed as the After argument, so the new sheet is added after
                     // the last worksheet. The result then starts at its A1.
-                    Excel.Worksheet before = (Excel.Worksheet)active_wb.Worksheets[active_wb.Worksheets.Count];
-                    Excel.Worksheet worksheet = (Excel.Worksheet)active_wb.Worksheets.Add(Type.Missing, before, 1, Excel.XlSheetType.xlWorksheet);
-                    range = (Excel.Range)worksheet.get_Range("A1", "A1");
+                    Excel.Worksheet lastSheet = (Excel.Worksheet)active_wb.Worksheets[active_wb.Worksheets.Count];
+                    Excel.Worksheet worksheet = (Excel.Worksheet)active_wb.Worksheets.Add(Type.Missing, lastSheet, 1, Excel.XlSheetType.xlWorksheet);
+                    range = worksheet.get_Range("A1", "A1");
                 }
                 else
                 {
                     // The address is resolved on the sheet captured by InitTree, not the sheet
                     // active at click time. InitTree must have run before this handler, or
                     // active_ws and active_wb are unset.
-                    range = (Excel.Range)active_ws.get_Range(this.txtPosition.Text, this.txtPosition.Text);
+                    range = active_ws.get_Range(this.txtPosition.Text, this.txtPosition.Text);
                 }
-                string[] sourceData = list.ToArray();
-                range.Consolidate(sourceData, this.functions[this.comboFunction.SelectedIndex], this.checkTopRow.Checked, this.checkLeftColumn.Checked, this.checkLinks.Checked);
+                range.Consolidate(sources.ToArray(), this.functions[this.comboFunction.SelectedIndex], this.checkTopRow.Checked, this.checkLeftColumn.Checked, this.checkLinks.Checked);
             }
             catch (Exception ex)
             {
@@ -291,13 +282,13 @@ namespace PelriRia.ConsolidationManager
             // The dialog is hidden so the user can pick cells on the sheet. With type 8 InputBox
             // returns a Range, and the check below skips any other result, such as a cancel.
             this.Hide();
-            object obj = this.ExcelApplication.InputBox(ConsolidationManager.SelectCell, "Advanced Consolidation Manager", System.Type.Missing, 1, 1, System.Type.Missing, System.Type.Missing, 8);
+            object result = this.ExcelApplication.InputBox(ConsolidationManager.SelectCell, "Advanced Consolidation Manager", System.Type.Missing, 1, 1, System.Type.Missing, System.Type.Missing, 8);
             this.Show();
-            Excel.Range range = obj as Excel.Range;
+            Excel.Range range = result as Excel.Range;
             if (range != null)
             {
-                Excel.Range range2 = (Excel.Range)range.get_Item(1, 1);
-                this.txtPosition.Text = range2.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
+                Excel.Range topLeft = (Excel.Range)range.get_Item(1, 1);
+                this.txtPosition.Text = topLeft.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
                 this.txtPosition.Focus();
             }
         }
@@ -305,13 +296,13 @@ namespace PelriRia.ConsolidationManager
         private void btnSelectRange_Click(object sender, EventArgs e)
         {
             Hide();
-            object res = ExcelApplication.InputBox(ConsolidationManager.SelectRange, "Advanced Consolidation Manager", Type.Missing, 20, 1, Type.Missing, Type.Missing, 8);
+            object result = ExcelApplication.InputBox(ConsolidationManager.SelectRange, "Advanced Consolidation Manager", Type.Missing, 20, 1, Type.Missing, Type.Missing, 8);
             Show();
-            if (res is Excel.Range)
+            if (result is Excel.Range)
             {
-                Excel.Range rest = res as Excel.Range;
-                txtRange.Text = rest.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
-                CurrentRange = rest.get_Address(true, true, Excel.XlReferenceStyle.xlR1C1, null, null);
+                Excel.Range range = result as Excel.Range;
+                txtRange.Text = range.get_Address(false, false, Excel.XlReferenceStyle.xlA1, null, null);
+                CurrentRange = range.get_Address(true, true, Excel.XlReferenceStyle.xlR1C1, null, null);
                 txtRange.Focus();
             }
         }
@@ -369,7 +360,7 @@ namespace PelriRia.ConsolidationManager
             Connect.ShowContents();
         }
 
-        private void aboutPrograrmToolStripMenuItem_Click(object sender, EventArgs e)
+        private void aboutProgramToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Connect.ShowAbout();
         }
@@ -438,7 +429,7 @@ namespace PelriRia.ConsolidationManager
             this.altTextBtn = new PelriRia.Controls.AltTextButton();
             this.cntxMenuAltTextButton = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.aboutPrograrmToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutProgramToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.registrationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.licenseAgreementToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.internetHomepageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -601,7 +592,7 @@ namespace PelriRia.ConsolidationManager
             resources.ApplyResources(this.cntxMenuAltTextButton, "cntxMenuAltTextButton");
             this.cntxMenuAltTextButton.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.helpToolStripMenuItem,
-            this.aboutPrograrmToolStripMenuItem,
+            this.aboutProgramToolStripMenuItem,
             this.registrationToolStripMenuItem,
             this.licenseAgreementToolStripMenuItem,
             this.internetHomepageToolStripMenuItem,
@@ -614,11 +605,11 @@ namespace PelriRia.ConsolidationManager
             this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
             this.helpToolStripMenuItem.Click += new System.EventHandler(this.helpToolStripMenuItem_Click);
             // 
-            // aboutPrograrmToolStripMenuItem
+            // aboutProgramToolStripMenuItem
             // 
-            resources.ApplyResources(this.aboutPrograrmToolStripMenuItem, "aboutPrograrmToolStripMenuItem");
-            this.aboutPrograrmToolStripMenuItem.Name = "aboutPrograrmToolStripMenuItem";
-            this.aboutPrograrmToolStripMenuItem.Click += new System.EventHandler(this.aboutPrograrmToolStripMenuItem_Click);
+            resources.ApplyResources(this.aboutProgramToolStripMenuItem, "aboutProgramToolStripMenuItem");
+            this.aboutProgramToolStripMenuItem.Name = "aboutProgramToolStripMenuItem";
+            this.aboutProgramToolStripMenuItem.Click += new System.EventHandler(this.aboutProgramToolStripMenuItem_Click);
             // 
             // registrationToolStripMenuItem
             // 
