@@ -40,7 +40,7 @@ namespace PelriRia.ConsolidationManager
 		private System.Windows.Forms.RadioButton btnByOrder;
 		public SelectBooks selectBooksControl;
 		private PelriRia.Controls.Wizard.WizardPage pageChoose;
-		private PelriRia.Controls.Wizard.Header headeSelectBooks;
+		private PelriRia.Controls.Wizard.Header headerSelectBooks;
 		private PelriRia.Controls.Wizard.InfoContainer infoContainerStart;
 		private PelriRia.Controls.Wizard.WizardPage pageSheet2;
 		private PelriRia.Controls.Wizard.WizardPage pageFile;
@@ -139,7 +139,7 @@ namespace PelriRia.ConsolidationManager
 			this.pictureBoxExplain = new System.Windows.Forms.PictureBox();
 			this.pageChoose = new PelriRia.Controls.Wizard.WizardPage();
 			this.lblSelectBooks = new System.Windows.Forms.Label();
-			this.headeSelectBooks = new PelriRia.Controls.Wizard.Header();
+			this.headerSelectBooks = new PelriRia.Controls.Wizard.Header();
 			this.selectBooksControl = new SelectBooks();
 			this.pageRenameRule = new PelriRia.Controls.Wizard.WizardPage();
 			this.lblAddNameDescr = new System.Windows.Forms.Label();
@@ -329,7 +329,7 @@ namespace PelriRia.ConsolidationManager
 
 			resources.ApplyResources(this.pageChoose, "pageChoose");
 			this.pageChoose.Controls.Add(this.lblSelectBooks);
-			this.pageChoose.Controls.Add(this.headeSelectBooks);
+			this.pageChoose.Controls.Add(this.headerSelectBooks);
 			this.pageChoose.Controls.Add(this.selectBooksControl);
 			this.pageChoose.IsFinishPage = false;
 			this.pageChoose.Name = "pageChoose";
@@ -339,11 +339,11 @@ namespace PelriRia.ConsolidationManager
 			resources.ApplyResources(this.lblSelectBooks, "lblSelectBooks");
 			this.lblSelectBooks.Name = "lblSelectBooks";
 
-			this.headeSelectBooks.BackColor = System.Drawing.SystemColors.Control;
-			this.headeSelectBooks.CausesValidation = false;
-			resources.ApplyResources(this.headeSelectBooks, "headeSelectBooks");
-			this.headeSelectBooks.Image = ((System.Drawing.Image)(resources.GetObject("headeSelectBooks.Image")));
-			this.headeSelectBooks.Name = "headeSelectBooks";
+			this.headerSelectBooks.BackColor = System.Drawing.SystemColors.Control;
+			this.headerSelectBooks.CausesValidation = false;
+			resources.ApplyResources(this.headerSelectBooks, "headerSelectBooks");
+			this.headerSelectBooks.Image = ((System.Drawing.Image)(resources.GetObject("headerSelectBooks.Image")));
+			this.headerSelectBooks.Name = "headerSelectBooks";
 
 			this.selectBooksControl.ExcelApplication = null;
 			resources.ApplyResources(this.selectBooksControl, "selectBooksControl");
@@ -839,7 +839,7 @@ namespace PelriRia.ConsolidationManager
 									int iColon = addrStart.IndexOf(':');
 									if (iColon > -1)
 									{
-										addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
+										addrStart = addrStart.Substring(0, iColon);
 									}
 								
 
@@ -848,7 +848,7 @@ namespace PelriRia.ConsolidationManager
 									Excel.Worksheet newSh;
 								
 									//first sheet
-									if (this.btnInNew.Checked == true && firstAdd != false)
+									if (this.btnInNew.Checked == true && firstAdd)
 									{
 										newSh = (Excel.Worksheet)newBook.Worksheets[1];
 									}
@@ -950,7 +950,7 @@ namespace PelriRia.ConsolidationManager
 				bool firstAdd = true;
 				int iStart = 1, iCol = 1, iRow = 1;
 			
-				Excel.Range cell2 = null;
+				Excel.Range targetData = null;
 				bool isEmpty = false;
 				// In current-cell mode, blocks start at the selection's row and column, and iStart
 				// follows the stacking direction. Otherwise everything starts at A1.
@@ -970,8 +970,8 @@ namespace PelriRia.ConsolidationManager
 					}
 					// This snapshot of the target's data is taken before anything is pasted. A single
 					// cell with no value counts as an empty sheet.
-					cell2 = newSh.UsedRange;
-					if (cell2.Count == 1 && cell2.Value==null)
+					targetData = newSh.UsedRange;
+					if (targetData.Count == 1 && targetData.Value==null)
 					{
 						isEmpty = true;
 					}
@@ -1005,14 +1005,14 @@ namespace PelriRia.ConsolidationManager
 								Excel.Range cell;
 							
 								// When the target sheet is itself a chosen source, its pre-paste data
-								// (cell2) is copied rather than the range grown by earlier pastes. An
-								// empty target is skipped.
+								// (targetData) is copied rather than the range grown by earlier
+								// pastes. An empty target is skipped.
 								if ((aSh == newSh) && btnCurrentCell.Checked)
 								{
 									if (isEmpty)
 										continue;
 									else
-										cell = cell2;
+										cell = targetData;
 								}
 								else
 								{
@@ -1022,7 +1022,7 @@ namespace PelriRia.ConsolidationManager
 								{
 									Clipboard.Clear();
 									cell.Copy(Type.Missing);
-									Excel.Range cell1 = newSh.UsedRange;
+									Excel.Range usedRange = newSh.UsedRange;
 									if (!firstAdd)
 									{
 										if (btnLeftRight.Checked)
@@ -1030,7 +1030,7 @@ namespace PelriRia.ConsolidationManager
 											// The next start is the column after the last one used.
 											// The sheet's UsedRange grows with each paste, so blocks
 											// line up side by side.
-											iStart = cell1.Column + cell1.Columns.Count;
+											iStart = usedRange.Column + usedRange.Columns.Count;
 										}
 										else
 										{
@@ -1039,7 +1039,7 @@ namespace PelriRia.ConsolidationManager
 											// is rows 5 to 14 and the next block starts at row 15, or
 											// 16 with the empty-row option. Data above the selection
 											// only moves UsedRange's first row.
-											iStart = cell1.Row + cell1.Rows.Count;
+											iStart = usedRange.Row + usedRange.Rows.Count;
 										}
 									}
 									// The gap row or column is added only between blocks, never before
@@ -1054,19 +1054,19 @@ namespace PelriRia.ConsolidationManager
 									}
 
 									//Need convert R1C1 in A1
-									String str;
+									String addrR1C1;
 									if (btnLeftRight.Checked)
 									{
-										str = "R" + iRow.ToString() + "C" + iStart.ToString();
+										addrR1C1 = "R" + iRow.ToString() + "C" + iStart.ToString();
 									}
 									else
 									{
-										str = "R" + iStart.ToString() + "C" + iCol.ToString();
+										addrR1C1 = "R" + iStart.ToString() + "C" + iCol.ToString();
 									}
 									// This turns the row/column pair into an A1 address for get_Range.
 									// For example, "R15C3" becomes "$C$15".
 									string addrPaste = (string)this.ExcelApplication.ConvertFormula(
-										str, Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1, 
+										addrR1C1, Excel.XlReferenceStyle.xlR1C1, Excel.XlReferenceStyle.xlA1, 
 										Type.Missing, Type.Missing);
 
 									Excel.Range startCell = newSh.get_Range(addrPaste, Type.Missing);
@@ -1207,7 +1207,7 @@ namespace PelriRia.ConsolidationManager
 								int iColon = addrStart.IndexOf(':');
 								if (iColon > -1)
 								{
-									addrStart = addrStart.Substring(0, addrStart.IndexOf(':'));
+									addrStart = addrStart.Substring(0, iColon);
 								}
 
 								cell.Copy(Type.Missing);
@@ -1247,24 +1247,24 @@ namespace PelriRia.ConsolidationManager
 
 				//		SAVE NEW FILES
 				int counter = 1;
-				foreach (string wStr in NewBooks.Keys)
+				foreach (string sheetName in NewBooks.Keys)
 				{
-					Excel.Workbook aBook = saveApp.Workbooks[NewBooks[wStr]];
-					string Path;
+					Excel.Workbook aBook = saveApp.Workbooks[NewBooks[sheetName]];
+					string fileName;
 					if (btnSheetName.Checked)
 					{
 						// For example, folder "C:\Out" and sheet "Jan" give "C:\Out\Jan.xls".
-						Path = this.txtWhereSave.Text + "\\" + wStr + ".xls";
+						fileName = this.txtWhereSave.Text + "\\" + sheetName + ".xls";
 					}
 					else
 					{
 						// With keyword "Report", files are named Report_1.xls, Report_2.xls and so on,
 						// in the order NewBooks.Keys yields them.
-						Path = this.txtWhereSave.Text + "\\" + this.txtMainWord.Text + "_" + counter.ToString() + ".xls";
+						fileName = this.txtWhereSave.Text + "\\" + this.txtMainWord.Text + "_" + counter.ToString() + ".xls";
 						counter++;
 					}
 				
-					aBook.SaveAs(Path, 
+					aBook.SaveAs(fileName, 
 						Excel.XlFileFormat.xlWorkbookNormal, Type.Missing, 
 						Type.Missing, Type.Missing, Type.Missing, 
 						Excel.XlSaveAsAccessMode.xlNoChange, 
