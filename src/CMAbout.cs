@@ -63,11 +63,11 @@ namespace PelriRia.ConsolidationManager
             // 
             // registrationAndLicense
             // 
-            ((System.Windows.Forms.Control)(this.registrationAndLicense)).AccessibleDescription = null;
-            ((System.Windows.Forms.Control)(this.registrationAndLicense)).AccessibleName = null;
+            this.registrationAndLicense.AccessibleDescription = null;
+            this.registrationAndLicense.AccessibleName = null;
             resources.ApplyResources(this.registrationAndLicense, "registrationAndLicense");
-            ((System.Windows.Forms.Control)(this.registrationAndLicense)).BackgroundImage = null;
-            ((System.Windows.Forms.Control)(this.registrationAndLicense)).Font = null;
+            this.registrationAndLicense.BackgroundImage = null;
+            this.registrationAndLicense.Font = null;
             // 
             // mlCopyRight
             // 
